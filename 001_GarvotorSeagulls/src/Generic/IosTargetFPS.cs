@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Garvotor.Seagulls.Generic
+{
+    public class IosTargetFPS : MonoBehaviour
+    {
+        private void Start()
+        {
+        }
+    }
+}

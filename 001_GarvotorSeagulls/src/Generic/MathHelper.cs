@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace Garvotor.Seagulls.Generic
+{
+    public static class MathHelper
+    {
+        /// <summary>
+        /// The generator is shared and not synchronised, so it is meant for calls from one thread.
+        /// </summary>
+        private static readonly Random Rnd = new Random();
+
+        /// <summary>
+        /// The min is inclusive and the max is exclusive, following Random.Next.
+        /// </summary>
+        public static int GetRandom(int min, int max)
+        {
+            return Rnd.Next(min, max);
+        }
+
+        private static int RollD100()
+        {
+            // The roll ranges from 0 to 99.
+            return Rnd.Next(0, 100);
+        }
+
+        public static bool RollD100Chance(int chance)
+        {
+            // Because of the less-than-or-equal test, a chance of 0 still succeeds on a roll of 0,
+            // which is 1 in 100. Any chance of 99 or more always succeeds.
+            return RollD100() <= chance;
+        }
+        
+        public static IEnumerable<T> Lottery<T>(this IEnumerable<T> elements, int winners)
+        {
+            var weights = elements.Select((e, i) => i).ToArray();
+            var outputs = elements.ToArray();
+            var maxWeight = weights.Length - 1;
+            
+            var elected = new List<T>();
+            
+            for (var i = 0; i < winners; i++)
+            {                
+                var pickedIndex = Rnd.Next(0, maxWeight);                
+                elected.Add(outputs[weights[pickedIndex]]);
+                outputs[pickedIndex] = outputs[maxWeight];
+                maxWeight--;
+            }
+
+            return elected;
+        }
+    }
+}

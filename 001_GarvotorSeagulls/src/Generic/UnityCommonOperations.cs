@@ -1,0 +1,17 @@
+using Coordinate3D = Garvotor.Seagulls.Game.Core.Domain.Coordinate3D;
+
+namespace Garvotor.Seagulls.Generic
+{
+    public static class UnityCommonOperations
+    {
+        /// <summary>
+        /// Converts component by component between the Unity vector and the domain coordinate, with
+        /// no change of axes or units.
+        /// </summary>
+        public static Coordinate3D Vector3ToCoordinate3D(UnityEngine.Vector3 vector) => 
+            new Coordinate3D(vector.x, vector.y, vector.z);
+
+        public static UnityEngine.Vector3 Coordinate3DToVector3(Coordinate3D coordinate) => 
+            new UnityEngine.Vector3(coordinate.X, coordinate.Y, coordinate.Z);
+    }
+}

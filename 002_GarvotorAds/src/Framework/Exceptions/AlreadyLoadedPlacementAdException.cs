@@ -1,0 +1,12 @@
+using System;
+
+namespace Garvotor.Ads.Framework.Exceptions {
+    /// <summary>
+    /// Reported when a live ad for the same placement is already loaded.
+    /// </summary>
+    public class AlreadyLoadedPlacementAdException : Exception {
+
+        public AlreadyLoadedPlacementAdException() : base() {
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+namespace Garvotor.Ads.Framework.Exceptions {
+    /// <summary>
+    /// Wraps the exception thrown by the ad's Show call.
+    /// </summary>
+    public class ShowFailedException : Exception {
+
+        public ShowFailedException(Exception innerException) : base(string.Empty, innerException) {
+        }
+    }
+}
