@@ -7,8 +7,8 @@ namespace Garvotor.Seagulls.Generic
 {
     public static class GitLabRepository
     {
-        private const string Token = "";
-        private const string GitlabServer = "";
+        private static string Token => Environment.GetEnvironmentVariable("GITLAB_TOKEN") ?? "";
+        private static string GitlabServer => Environment.GetEnvironmentVariable("GITLAB_SERVER") ?? "";
         private const string GetFileResourceFormat = "/api/v4/projects/{0}/repository/files/{1}/raw";
         private const string PutFileResourceFormat = "/api/v4/projects/{0}/repository/files/{1}";
         private const string TokenHeader = "PRIVATE-TOKEN";

@@ -27,9 +27,8 @@ namespace Garvotor.Seagulls.Generic
 
         public static bool RollD100Chance(int chance)
         {
-            // Because of the less-than-or-equal test, a chance of 0 still succeeds on a roll of 0,
-            // which is 1 in 100. Any chance of 99 or more always succeeds.
-            return RollD100() <= chance;
+            // A chance of 0 never succeeds; a chance of 100 or more always does.
+            return RollD100() < chance;
         }
         
         public static IEnumerable<T> Lottery<T>(this IEnumerable<T> elements, int winners)
@@ -42,7 +41,7 @@ namespace Garvotor.Seagulls.Generic
             
             for (var i = 0; i < winners; i++)
             {                
-                var pickedIndex = Rnd.Next(0, maxWeight);                
+                var pickedIndex = Rnd.Next(0, maxWeight + 1);                
                 elected.Add(outputs[weights[pickedIndex]]);
                 outputs[pickedIndex] = outputs[maxWeight];
                 maxWeight--;

@@ -1,4 +1,5 @@
 using System;
+using Functional.Maybe;
 using Garvotor.Ads.Formats;
 using System.Collections.Generic;
 using Garvotor.Ads.Providers;

@@ -19,8 +19,8 @@ namespace Garvotor.Ads.Framework {
         /// Banner position and size default to bottom and standard banner, and are ignored for
         /// other formats.
         /// </summary>
-        public Placement(string id, Format format, string adUnitId, string mediatorId, BannerPosition bannerPosition = BannerPosition.Bottom,
-                         BannerSize bannerSize = BannerSize.Banner) {
+        public Placement(string id, Format format, string adUnitId, string mediatorId, BannerPosition bannerPosition = BannerPosition.BOTTOM,
+                         BannerSize bannerSize = BannerSize.BANNER) {
             Id = id;
             Format = format;
             AdUnitId = adUnitId;

@@ -26,11 +26,11 @@ namespace Garvotor.Ads.UnityEditorAds.Abstractions {
             this.adUnitId = adUnitId;
         }
 
-        public IObservable<Unit> OnClose {
+        public System.IObservable<Unit> OnClose {
             get { return onCloseEmmiter; }
         }
 
-        public IObservable<Unit> OnLeavingApplication {
+        public System.IObservable<Unit> OnLeavingApplication {
             get { return onLeavingApplicationEmmiter; }
         }
 

@@ -2,7 +2,6 @@ using System;
 using UniRx;
 using Garvotor.Seagulls.Game.Core.Domain.Pieces;
 using Garvotor.Seagulls.Game.Core.Domain.Services;
-using Garvotor.Seagulls.Game.Core.Domain.Services.Snapshots.Decorators;
 
 namespace Garvotor.Seagulls.Game.Core.Domain
 {

@@ -1,7 +1,6 @@
 using System;
 using Garvotor.Seagulls.Game.Core.Infrastructure;
 using Garvotor.Seagulls.Metagame.Core.Infrastructure.Metrics;
-using Garvotor.Seagulls.Game.Delivery.Presentation.Entities;
 using Garvotor.Seagulls.Game.Delivery.Presentation.Game;
 using Garvotor.Seagulls.Game.Delivery.Presentation.UI;
 using Garvotor.Seagulls.Game.Delivery.Scene;

@@ -149,6 +149,8 @@ namespace Garvotor.Seagulls.Game.Delivery.Scene
         public void DeactivateAllPowerUpVisual()
         {
             effects.StopMagnetEffect();
+            TurnOffBoots();
+            TurnOffMagnet();
         }
 
         public void PauseWillyAnimation(bool pause)
@@ -202,7 +204,7 @@ namespace Garvotor.Seagulls.Game.Delivery.Scene
             WillyAnimator.SetTrigger(RollAnimationTrigger);
             effects.PlayRoll();
             // Values below 30, about 29% of rolls, play the main roll sound.
-            var rollEvent = randomFactor < 30 ? SfxEvents.WillyRoll : SfxEvents.WillyRollAlt;
+            var rollEvent = randomFactor < 30 ? SfxEvents.RollNormal : SfxEvents.RollSpecial;
             UnitySoundSystem.Instance.PlaySfx(rollEvent);
         }
 
@@ -214,7 +216,7 @@ namespace Garvotor.Seagulls.Game.Delivery.Scene
             effects.StopRoll();
             // Here values below 30 play the alternate jump sound instead, the reverse of the roll
             // choice.
-            var jumpEvent = randomFactor < 30 ? SfxEvents.WillyJumpAlt : SfxEvents.WillyJump;
+            var jumpEvent = randomFactor < 30 ? SfxEvents.JumpSpecial : SfxEvents.Jump;
             UnitySoundSystem.Instance.PlaySfx(jumpEvent);
         }
 

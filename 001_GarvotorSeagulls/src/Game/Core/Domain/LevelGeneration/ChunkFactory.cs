@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Garvotor.Seagulls.Game.Core.Domain.Obstacles;
 using Garvotor.Seagulls.Game.Core.Domain.Pieces;
 using Garvotor.Seagulls.Game.Core.Domain.Pieces.Coins;
 using Garvotor.Seagulls.Game.Core.Domain.Powerups;

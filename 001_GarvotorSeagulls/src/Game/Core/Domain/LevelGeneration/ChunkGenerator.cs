@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Garvotor.Seagulls.Environments.Core.Domain;
 using Garvotor.Seagulls.Game.Core.Domain.Pieces.Coins;
 using Garvotor.Seagulls.Game.Core.Domain.Powerups;
 using Garvotor.Seagulls.Generic;

@@ -233,8 +233,8 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
         void ToJumpingState()
         {
             currentState = VerticalMovementState.Jumping;
-            onMovementChange.OnNext(powerUps.IsActive(PowerUpType.Boots) ? MovementState.FlyBoots : MovementState.Jumping);
-            onSfxEvent.OnNext(powerUps.IsActive(PowerUpType.Boots) ? SfxEvents.BootsJumping : SfxEvents.Jumping);
+            onMovementChange.OnNext(powerUps.IsActive(PowerUpType.Boots) ? MovementState.SuperJumping : MovementState.Jumping);
+            onSfxEvent.OnNext(powerUps.IsActive(PowerUpType.Boots) ? SfxEvents.PowerUpBootsJump : SfxEvents.Jump);
         }
 
         void ToRollingState()

@@ -108,14 +108,11 @@ namespace Garvotor.Seagulls.Game.Core.Infrastructure.Repositories {
         }
 
         /// <summary>
-        /// Every object is offered to all four pools, whatever its kind.
+        /// Each object goes back to the pool of its own kind.
         /// </summary>
         public void RemoveAll() {
             foreach (var pickUp in pickups.Select(x => x.Key).ToList()) {
-                bootsPool.Despawn(unityIdGameObjectMap.Get(pickUp));
-                magnetPool.Despawn(unityIdGameObjectMap.Get(pickUp));
-                doubleCoinsPool.Despawn(unityIdGameObjectMap.Get(pickUp));
-                doubleGoalScorePool.Despawn(unityIdGameObjectMap.Get(pickUp));
+                DespawnFromPool(pickUp);
                 unityIdGameObjectMap.Unmap(pickUp);
             }
 

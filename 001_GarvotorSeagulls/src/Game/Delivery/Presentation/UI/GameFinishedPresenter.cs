@@ -100,13 +100,13 @@ namespace Garvotor.Seagulls.Game.Delivery.Presentation.UI
         /// </summary>
         private void DoEndOfLevel(EndOfLevelMessage endOfLevel)
         {
-            view.ShowGameOver();
             view.ShowDistance(endOfLevel.Distance);
             view.ShowCurrency(endOfLevel.TotalCurrency);
             view.ShowScore(endOfLevel.Score);
             view.ShowHighScore(endOfLevel.HighScore);
             if (endOfLevel.HighScoreBeaten)
                 view.SetNewHighScore();
+            view.ShowGameOver();
             pause.Do();
         }
 

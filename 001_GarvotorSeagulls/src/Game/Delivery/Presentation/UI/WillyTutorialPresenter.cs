@@ -39,8 +39,7 @@ namespace Garvotor.Seagulls.Game.Delivery.Presentation.UI
         {
             // Each wait starts after the previous step fires, so the times are gaps between
             // arrows, not offsets from the start.
-            return timeline
-                .WaitAndDo(timeline, view.TimeShowRightArrow, view.ShowArrowRight)
+            return WaitAndDo(timeline, view.TimeShowRightArrow, view.ShowArrowRight)
                 .WaitAndDo(timeline, view.TimeShowLeftArrow, view.ShowArrowLeft)
                 .WaitAndDo(timeline, view.TimeShowUpArrow, view.ShowArrowUp)
                 .WaitAndDo(timeline, view.TimeShowDownArrow, view.ShowArrowDown)

@@ -6,7 +6,7 @@ namespace Garvotor.Seagulls.Game.Delivery.View.SoundEffects
     /// An inspector pair binding an SfxType to the AudioSource that plays it.
     /// </summary>
     [Serializable]
-    public struct SfxClip
+    public class SfxClip
     {
         public SfxType Type;
         public AudioSource ClipSource;

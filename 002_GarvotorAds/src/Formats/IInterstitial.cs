@@ -1,0 +1,6 @@
+namespace Garvotor.Ads.Formats
+{
+    public interface IInterstitial : IAd
+    {
+    }
+}

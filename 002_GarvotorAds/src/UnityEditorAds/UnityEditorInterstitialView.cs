@@ -1,0 +1,6 @@
+using Garvotor.Ads.UnityEditorAds.Abstractions;
+
+namespace Garvotor.Ads.UnityEditorAds {
+    public class UnityEditorInterstitialView : UnityEditorAdView {
+    }
+}

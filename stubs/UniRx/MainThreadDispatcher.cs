@@ -1,0 +1,124 @@
+// Stand-in for UniRx (UniRx.MainThreadDispatcher and Scheduler.MainThread): runs per-frame work and frame-timed
+// actions inside the engine stand-in's frame loop, with no threads.
+using System;
+using System.Collections.Generic;
+using System.Reactive.Concurrency;
+using System.Reactive.Disposables;
+using UnityEngine;
+
+namespace UniRx
+{
+    public class MainThreadDispatcher : MonoBehaviour
+    {
+        private static MainThreadDispatcher instance;
+        private static readonly List<Action> updates = new List<Action>();
+
+        /// <summary>Registers an action run on every Update; made again if Engine.Reset destroyed it.</summary>
+        internal static IDisposable OnUpdate(Action action)
+        {
+            Ensure();
+            updates.Add(action);
+            return Disposable.Create(() => updates.Remove(action));
+        }
+
+        internal static void Ensure()
+        {
+            if (instance != null)
+            {
+                return;
+            }
+            updates.Clear();
+            FrameScheduler.Instance.Clear();
+            var gameObject = new GameObject("MainThreadDispatcher");
+            instance = gameObject.AddComponent<MainThreadDispatcher>();
+            DontDestroyOnLoad(gameObject);
+        }
+
+        private void Update()
+        {
+            FrameScheduler.Instance.Advance(Time.deltaTime);
+            foreach (var action in updates.ToArray())
+            {
+                if (updates.Contains(action))
+                {
+                    action();
+                }
+            }
+        }
+
+        private void OnDestroy()
+        {
+            if (instance == this)
+            {
+                instance = null;
+                updates.Clear();
+                FrameScheduler.Instance.Clear();
+            }
+        }
+    }
+
+    /// <summary>A System.Reactive scheduler whose clock is the sum of the frames' Time.deltaTime.</summary>
+    internal class FrameScheduler : IScheduler
+    {
+        public static readonly FrameScheduler Instance = new FrameScheduler();
+
+        private static readonly DateTimeOffset Epoch = new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero);
+        private readonly List<Item> items = new List<Item>();
+        private TimeSpan clock;
+
+        private class Item
+        {
+            public TimeSpan Due;
+            public Func<IDisposable> Run;
+            public IDisposable Result;
+        }
+
+        public DateTimeOffset Now => Epoch + clock;
+
+        public IDisposable Schedule<TState>(TState state, Func<IScheduler, TState, IDisposable> action) =>
+            Schedule(state, TimeSpan.Zero, action);
+
+        public IDisposable Schedule<TState>(TState state, DateTimeOffset dueTime, Func<IScheduler, TState, IDisposable> action) =>
+            Schedule(state, dueTime - Now, action);
+
+        public IDisposable Schedule<TState>(TState state, TimeSpan dueTime, Func<IScheduler, TState, IDisposable> action)
+        {
+            MainThreadDispatcher.Ensure();
+            var item = new Item { Due = clock + (dueTime > TimeSpan.Zero ? dueTime : TimeSpan.Zero), Run = () => action(this, state) };
+            items.Add(item);
+            return Disposable.Create(() =>
+            {
+                items.Remove(item);
+                item.Result?.Dispose();
+            });
+        }
+
+        internal void Clear()
+        {
+            items.Clear();
+            clock = TimeSpan.Zero;
+        }
+
+        internal void Advance(float deltaTime)
+        {
+            clock += TimeSpan.FromSeconds(deltaTime);
+            while (true)
+            {
+                Item next = null;
+                foreach (var item in items)
+                {
+                    if (item.Due <= clock && (next == null || item.Due < next.Due))
+                    {
+                        next = item;
+                    }
+                }
+                if (next == null)
+                {
+                    return;
+                }
+                items.Remove(next);
+                next.Result = next.Run();
+            }
+        }
+    }
+}
