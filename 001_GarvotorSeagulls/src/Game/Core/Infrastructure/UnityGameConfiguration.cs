@@ -58,7 +58,7 @@ namespace Garvotor.Seagulls.Game.Core.Infrastructure
         [SerializeField] private int lostCountBeforeInterstitial = 3;
         [SerializeField] private float bonzoModeSpeed = -14f;
         [SerializeField] private int bonzoModeTime = 10;
-        [SerializeField] private float bonzoPickUpColdDown = 20f;
+        [SerializeField] private float bonzoPickUpColdDown = 10f;
         [SerializeField] private float bootsJumpSpeed = 16f;
         [SerializeField] private float bootsTime = 10f;
         [SerializeField] private float magnetTime = 10f;
