@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using System.Text.RegularExpressions;
 using Garvotor.Example;
+using Garvotor.Seagulls.Game.Core.Infrastructure;
 using Garvotor.Seagulls.Metagame.Core.Infrastructure;
 using Garvotor.Tests.Infrastructure;
 using UnityEngine;
@@ -85,6 +86,10 @@ namespace Garvotor.Tests.Scenes
                 Assert.Equal(Text(summary, "Score"), Text(summary, "ScorePerRun"));
                 Assert.Equal(session.HighScore.ToString(), Text(summary, "HighScore"));
                 Assert.True(session.HighScore > 0);
+
+                var restarted = Run("click ResetButton", "wait 1", "show");
+                Assert.DoesNotContain("GameOverPopup", restarted);
+                Assert.True(int.Parse(Text(restarted, "Score")) < int.Parse(Text(summary, "Score")));
                 Host.Quit();
             }
             finally
@@ -94,7 +99,28 @@ namespace Garvotor.Tests.Scenes
             Assert.Contains("Metrics:  nav_start", metrics.ToString());
             Assert.Contains("Metrics:  gmp_run_start", metrics.ToString());
             Assert.Contains("Metrics:  gmp_run_end", metrics.ToString());
+            Assert.Contains("Metrics:  gmp_replay", metrics.ToString());
             Assert.Contains("Metrics:  nav_end", metrics.ToString());
+        }
+
+        [Fact]
+        public void WithTheDevTogglesThePanelShowsAndTheMagnetKeyPullsCoinsFromTheNextLane()
+        {
+            FeatureToggles.TurnOn(Features.DebugMode);
+            FeatureToggles.TurnOn(Features.EditorMode);
+            try
+            {
+                PlayAfterTutorial();
+                var shown = Run("key S", "wait 2.8", "show");
+                Assert.Contains("DevTools", shown);
+                Assert.Contains("TimerImage[CoinMagnet]", shown);
+                Assert.True(int.Parse(Text(shown, "Currency")) > 4);
+            }
+            finally
+            {
+                FeatureToggles.TurnOff(Features.DebugMode);
+                FeatureToggles.TurnOff(Features.EditorMode);
+            }
         }
 
         [Fact]
