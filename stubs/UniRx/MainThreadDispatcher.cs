@@ -57,23 +57,28 @@ namespace UniRx
         }
     }
 
-    /// <summary>A System.Reactive scheduler whose clock is the sum of the frames' Time.deltaTime.</summary>
+    /// <summary>
+    /// A System.Reactive scheduler whose clock is the sum of the frames' Time.deltaTime. As on UniRx's main-thread
+    /// scheduler, work is never run in the frame it was scheduled in, even when it is due at once.
+    /// </summary>
     internal class FrameScheduler : IScheduler
     {
         public static readonly FrameScheduler Instance = new FrameScheduler();
 
         private static readonly DateTimeOffset Epoch = new DateTimeOffset(2000, 1, 1, 0, 0, 0, TimeSpan.Zero);
         private readonly List<Item> items = new List<Item>();
-        private TimeSpan clock;
+        private double clock;
+        private long frame;
 
         private class Item
         {
-            public TimeSpan Due;
+            public double Due;
+            public long Frame;
             public Func<IDisposable> Run;
             public IDisposable Result;
         }
 
-        public DateTimeOffset Now => Epoch + clock;
+        public DateTimeOffset Now => Epoch + TimeSpan.FromSeconds(clock);
 
         public IDisposable Schedule<TState>(TState state, Func<IScheduler, TState, IDisposable> action) =>
             Schedule(state, TimeSpan.Zero, action);
@@ -84,7 +89,7 @@ namespace UniRx
         public IDisposable Schedule<TState>(TState state, TimeSpan dueTime, Func<IScheduler, TState, IDisposable> action)
         {
             MainThreadDispatcher.Ensure();
-            var item = new Item { Due = clock + (dueTime > TimeSpan.Zero ? dueTime : TimeSpan.Zero), Run = () => action(this, state) };
+            var item = new Item { Due = clock + Math.Max(dueTime.TotalSeconds, 0), Frame = frame, Run = () => action(this, state) };
             items.Add(item);
             return Disposable.Create(() =>
             {
@@ -96,18 +101,19 @@ namespace UniRx
         internal void Clear()
         {
             items.Clear();
-            clock = TimeSpan.Zero;
+            clock = 0;
         }
 
         internal void Advance(float deltaTime)
         {
-            clock += TimeSpan.FromSeconds(deltaTime);
+            clock += deltaTime;
+            frame++;
             while (true)
             {
                 Item next = null;
                 foreach (var item in items)
                 {
-                    if (item.Due <= clock && (next == null || item.Due < next.Due))
+                    if (item.Due <= clock && item.Frame < frame && (next == null || item.Due < next.Due))
                     {
                         next = item;
                     }

@@ -12,8 +12,6 @@ namespace UniRx
         public static IObservable<Unit> ReturnUnit() => Rx.Return(Unit.Default);
         public static IObservable<T> Empty<T>() => Rx.Empty<T>();
         public static IObservable<T> Throw<T>(Exception error) => Rx.Throw<T>(error);
-        public static IObservable<T> Merge<T>(params IObservable<T>[] sources) => Rx.Merge(sources);
-        public static IObservable<T> Concat<T>(params IObservable<T>[] sources) => Rx.Concat(sources);
 
         // Operators
         public static IObservable<R> Select<T, R>(this IObservable<T> source, Func<T, R> selector) => Rx.Select(source, selector);

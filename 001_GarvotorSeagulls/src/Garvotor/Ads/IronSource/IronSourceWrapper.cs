@@ -6,7 +6,7 @@ namespace Garvotor.Ads.IronSource
 {
     /// <summary>
     /// Calls the IronSource SDK and answers each load or show once, through its own one-shot
-    /// handlers on the SDK's static events. Answers always come on a later frame than the call.
+    /// handlers on the SDK's static events. A load is always answered on a later frame than the call.
     /// </summary>
     public class IronSourceWrapper : IIronSourceWrapper
     {
