@@ -1,5 +1,5 @@
 // Stand-in for UniRx (UniRx.MainThreadDispatcher and Scheduler.MainThread): runs per-frame work and frame-timed
-// actions inside the engine stand-in's frame loop, with no threads.
+// actions inside the engine stand-in's frame loop, with no threads of its own; other threads may schedule and cancel.
 using System;
 using System.Collections.Generic;
 using System.Reactive.Concurrency;
@@ -90,18 +90,27 @@ namespace UniRx
         {
             MainThreadDispatcher.Ensure();
             var item = new Item { Due = clock + Math.Max(dueTime.TotalSeconds, 0), Frame = frame, Run = () => action(this, state) };
-            items.Add(item);
+            lock (items)
+            {
+                items.Add(item);
+            }
             return Disposable.Create(() =>
             {
-                items.Remove(item);
+                lock (items)
+                {
+                    items.Remove(item);
+                }
                 item.Result?.Dispose();
             });
         }
 
         internal void Clear()
         {
-            items.Clear();
-            clock = 0;
+            lock (items)
+            {
+                items.Clear();
+                clock = 0;
+            }
         }
 
         internal void Advance(float deltaTime)
@@ -111,18 +120,21 @@ namespace UniRx
             while (true)
             {
                 Item next = null;
-                foreach (var item in items)
+                lock (items)
                 {
-                    if (item.Due <= clock && item.Frame < frame && (next == null || item.Due < next.Due))
+                    foreach (var item in items)
                     {
-                        next = item;
+                        if (item.Due <= clock && item.Frame < frame && (next == null || item.Due < next.Due))
+                        {
+                            next = item;
+                        }
                     }
+                    if (next == null)
+                    {
+                        return;
+                    }
+                    items.Remove(next);
                 }
-                if (next == null)
-                {
-                    return;
-                }
-                items.Remove(next);
                 next.Result = next.Run();
             }
         }

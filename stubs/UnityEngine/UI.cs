@@ -45,7 +45,14 @@ namespace UnityEngine.UI
 
         public Sprite overrideSprite { get; set; }
 
-        public float fillAmount { get; set; } = 1f;
+        private float fill = 1f;
+
+        /// <summary>Clamped to 0..1, as the engine does.</summary>
+        public float fillAmount
+        {
+            get => fill;
+            set => fill = Mathf.Clamp01(value);
+        }
     }
 
     public class Text : MaskableGraphic

@@ -38,6 +38,22 @@ namespace Garvotor.Tests.Generic
         }
 
         [Fact]
+        public void TheCameraFitsTheGivenHeight()
+        {
+            Engine.Reset();
+            var go = new GameObject("camera");
+            var camera = go.AddComponent<Camera>();
+            camera.aspect = 9f / 16f;
+            var adjustment = go.AddComponent<CameraAspectRatioAdjustmentBehavior>();
+            adjustment.priority = CameraAspectRatioAdjustmentBehavior.ScreenPriorities.Height;
+            adjustment.screenHeightinUnits = 16f;
+
+            Engine.Frame(1f / 60f);
+
+            Assert.Equal(8f, camera.orthographicSize, 3);
+        }
+
+        [Fact]
         public void AnErrorBoxShowsItsMessageUntilOk()
         {
             Engine.Reset();

@@ -27,7 +27,7 @@ namespace Garvotor.Seagulls.Generic
             }
             else
             {
-                newOrtographicSize = screenHeightinUnits * renderingCamera.aspect / 2.0f;
+                newOrtographicSize = screenHeightinUnits / 2.0f;
             }
             
             // This is applied only in Start, so a later change of aspect is not followed.
