@@ -17,18 +17,26 @@ using Object = UnityEngine.Object;
 namespace Garvotor.Example;
 
 /// <summary>
-/// The engine's part: runs frames at 1/60 s and passes input. Commands: wait S, key K, click NAME, show, quit.
+/// The engine's part: runs frames at 1/60 s and passes input. Commands: wait S, key K, swipe DIR, click NAME, show, quit.
 /// </summary>
 public static class Host
 {
     public const float FrameTime = 1f / 60f;
 
-    public const string Commands = "wait S | key K | click NAME | show | quit";
+    public const string Commands = "wait S | key K | swipe left|right|up|down | click NAME | show | quit";
 
-    /// <summary>Runs as the editor does; --dev turns on the toggles an editor build turns on. Loads StartGame.</summary>
-    public static void Start(bool dev)
+    private static readonly Dictionary<string, Vector2> Directions = new Dictionary<string, Vector2>(StringComparer.OrdinalIgnoreCase)
     {
-        Application.isEditor = true;
+        { "left", new Vector2(-1f, 0f) }, { "right", new Vector2(1f, 0f) }, { "up", new Vector2(0f, 1f) }, { "down", new Vector2(0f, -1f) }
+    };
+
+    /// <summary>
+    /// Runs as the editor does, or as a phone build (--phone: not the editor, so touch input); --dev turns on the
+    /// toggles an editor build turns on. Loads StartGame.
+    /// </summary>
+    public static void Start(bool dev, bool phone = false)
+    {
+        Application.isEditor = !phone;
         if (dev)
         {
             FeatureToggles.TurnOn(Features.DebugMode);
@@ -54,6 +62,9 @@ public static class Host
             case "key" when Enum.TryParse<KeyCode>(argument, true, out var key):
                 Key(key);
                 break;
+            case "swipe" when Directions.TryGetValue(argument, out var direction):
+                Swipe(direction);
+                break;
             case "click":
                 if (!Click(argument)) output.WriteLine("no active button " + argument);
                 break;
@@ -78,6 +89,25 @@ public static class Host
     public static void Key(KeyCode key)
     {
         Engine.PressKey(key);
+        Engine.Frame(FrameTime);
+    }
+
+    /// <summary>
+    /// A finger's swipe over three frames: it begins at the middle of the screen, moves a quarter of the screen in the
+    /// direction, then ends.
+    /// </summary>
+    public static void Swipe(Vector2 direction)
+    {
+        var start = new Vector2(Screen.width / 2f, Screen.height / 2f);
+        var end = start + new Vector2(direction.x * Screen.width, direction.y * Screen.height) * 0.25f;
+        Touch(TouchPhase.Began, start, default);
+        Touch(TouchPhase.Moved, end, end - start);
+        Touch(TouchPhase.Ended, end, default);
+    }
+
+    private static void Touch(TouchPhase phase, Vector2 position, Vector2 delta)
+    {
+        Input.touches = new[] { new Touch { phase = phase, position = position, deltaPosition = delta } };
         Engine.Frame(FrameTime);
     }
 

@@ -7,6 +7,7 @@ using Garvotor.Seagulls.Game.Core.Domain.LevelGeneration;
 using Garvotor.Seagulls.Game.Core.Domain.Powerups;
 using Garvotor.Seagulls.Game.Core.Infrastructure;
 using Garvotor.Seagulls.Game.Delivery;
+using Garvotor.Seagulls.Game.Delivery.Entities;
 using Garvotor.Seagulls.Game.Delivery.Scene;
 using Garvotor.Seagulls.Game.Delivery.View;
 using Garvotor.Seagulls.Game.Delivery.View.SoundEffects;
@@ -329,7 +330,11 @@ public static class Scenes
             Coins(chunk, 0, -14f, 2f, 4);
             Obstacle(chunk, 0, first ? 5f : 8f);
             if (difficulty != ChunkDifficulty.Easy) Obstacle(chunk, -1, first ? -8f : 8f);
-            if (difficulty == ChunkDifficulty.Hard) Obstacle(chunk, -1, first ? 8f : -8f);
+            if (difficulty == ChunkDifficulty.Hard)
+            {
+                Obstacle(chunk, -1, first ? 8f : -8f);
+                MovingObstacle(chunk, 0f);
+            }
             Coins(chunk, 1, -10f, 10f, 5);
             var spawn = Node(first ? "PowerUpSpawnPoint" : "CharacterSpawnPoint", chunk.gameObject, new Vector3(LaneWidth, PickupHeight, 12f));
             if (first)
@@ -372,11 +377,25 @@ public static class Scenes
     private static void Obstacle(Transform chunk, int lane, float z) =>
         Box<ObstacleBehaviour>("Obstacle", chunk, new Vector3(lane * LaneWidth, 1f, z), new Vector3(2f, 2f, 2f));
 
-    private static void Box<T>(string name, Transform chunk, Vector3 position, Vector3 size) where T : Component
+    /// <summary>An obstacle that swings between the outer lanes, its wheel turning with it.</summary>
+    private static void MovingObstacle(Transform chunk, float z)
+    {
+        var moving = Add<MovingHorizontalObstacle>("MovingObstacle", chunk.gameObject);
+        moving.transform.localPosition = new Vector3(0f, 0f, z);
+        moving.LeftLimit = Node("LeftLimit", moving.gameObject, new Vector3(-LaneWidth, 0f, 0f)).transform;
+        moving.RightLimit = Node("RightLimit", moving.gameObject, new Vector3(LaneWidth, 0f, 0f)).transform;
+        moving.MovingPart = Box<ObstacleBehaviour>("MovingPart", moving.transform, new Vector3(0f, 1f, 0f), new Vector3(2f, 2f, 2f));
+        moving.WheelRotator = Add<AutoRotate>("WheelRotator", moving.MovingPart.gameObject);
+        moving.WheelRotator.Axis = Vector3.right;
+        moving.WheelRotator.Speed = 5f;
+    }
+
+    private static Transform Box<T>(string name, Transform chunk, Vector3 position, Vector3 size) where T : Component
     {
         var piece = Add<T>(name, chunk.gameObject);
         piece.transform.localPosition = position;
         piece.gameObject.AddComponent<BoxCollider>().size = size;
+        return piece.transform;
     }
 
     private static void Coins(Transform chunk, int lane, float from, float to, int amount)

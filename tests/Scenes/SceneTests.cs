@@ -1,9 +1,14 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Text.RegularExpressions;
 using Garvotor.Example;
+using Garvotor.Seagulls.Game.Core.Domain.LevelGeneration;
 using Garvotor.Seagulls.Game.Core.Infrastructure;
+using Garvotor.Seagulls.Game.Delivery;
+using Garvotor.Seagulls.Game.Delivery.Entities;
 using Garvotor.Seagulls.Metagame.Core.Infrastructure;
 using Garvotor.Tests.Infrastructure;
 using UnityEngine;
@@ -225,6 +230,43 @@ namespace Garvotor.Tests.Scenes
             PlayAfterTutorial();
             Run("key RightArrow");
             Assert.Contains("WillyModel/PowerupBoots", Until("TimerImage[Boots]", 30f));
+        }
+
+        [Fact]
+        public void OnAPhoneASwipeRightChangesLaneAndASwipeUpJumps()
+        {
+            Host.Quit();
+            Host.Start(false, true);
+            PlayAfterTutorial();
+            Assert.Contains("player x 2.50 y 1.00", Run("wait 0.5", "swipe right", "wait 0.3", "show"));
+            Assert.Contains("JumpClip", Run("swipe up", "wait 0.2", "show"));
+            Assert.DoesNotContain("y 1.00", Show());
+        }
+
+        [Fact]
+        public void AMovingObstacleOfAHardChunkSwingsAndTurnsBackAtALimit()
+        {
+            Engine.RegisterScene(ScenesConfiguration.Game.SceneName, () =>
+            {
+                Example.Scenes.Game();
+                var difficulties = UnityEngine.Object.FindObjectsOfType<Context>()[0].DefaultConfiguration.GetGameDifficultySettings;
+                difficulties.Clear();
+                difficulties.Add(new GameDifficultySet { Difficulties = new List<WeightedDifficulty> { new WeightedDifficulty(ChunkDifficulty.Hard, 1) } });
+            });
+            PlayAfterTutorial();
+            Run("key RightArrow");
+            var parts = UnityEngine.Object.FindObjectsOfType<MovingHorizontalObstacle>().Select(o => o.MovingPart).ToList();
+            Assert.NotEmpty(parts);
+            var tracks = parts.Select(p => new List<float>()).ToList();
+            for (var frame = 0; frame < 6 * 60; frame++)
+            {
+                Host.Wait(Host.FrameTime);
+                for (var i = 0; i < parts.Count; i++) tracks[i].Add(parts[i].position.x);
+            }
+
+            // A turn: the x moves one way, then the other; the part turns back at a limit, 2.5 from the middle.
+            Assert.Contains(tracks, x => Enumerable.Range(1, x.Count - 2)
+                .Any(k => (x[k] - x[k - 1]) * (x[k + 1] - x[k]) < 0 && Math.Abs(x[k]) >= 2.45f));
         }
     }
 }
