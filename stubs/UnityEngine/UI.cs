@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's UI (UnityEngine.Events, UnityEngine.UI, UnityEngine.Experimental.UIElements, TMPro): widgets keep what they are told.
+// Stand-in for the Unity engine's UI (UnityEngine.Events, UnityEngine.UI, TMPro): widgets keep what they are told.
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -87,13 +87,6 @@ namespace UnityEngine.UI
             get { return valueField; }
             set { valueField = Mathf.Clamp(value, 0f, maxValue); }
         }
-    }
-}
-
-namespace UnityEngine.Experimental.UIElements
-{
-    public class Button
-    {
     }
 }
 

@@ -85,5 +85,13 @@ namespace Garvotor.Tests.Game
 
             Assert.Equal(new[] { 1, 2, 3 }, drawn);
         }
+
+        [Fact]
+        public void PickOneExcludingSkipsTheExcludedElementAlsoBesideANull()
+        {
+            var picked = Enumerable.Range(0, 200).Select(_ => new[] { "a", null, "b" }.PickOneExcluding("a")).Distinct();
+
+            Assert.Equal(new[] { null, "b" }, picked.OrderBy(x => x));
+        }
     }
 }

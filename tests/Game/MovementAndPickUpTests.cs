@@ -41,6 +41,15 @@ namespace Garvotor.Tests.Game
                 timeline.OnNext(0.6f);
             }
             Assert.Equal(2f, position);
+
+            lanes.MoveLeft();
+            timeline.OnNext(0.25f);
+            lanes.Reset();
+            timeline.OnNext(0.6f);
+            Assert.Equal(0f, position);
+            lanes.MoveRight();
+            timeline.OnNext(0.6f);
+            Assert.Equal(2f, position);
         }
 
         [Fact]

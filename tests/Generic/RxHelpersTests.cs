@@ -28,6 +28,16 @@ namespace Garvotor.Tests.Generic
         }
 
         [Fact]
+        public void CheckEmittedValueFailsOnAnotherLastValue()
+        {
+            var values = new TestSubscriber<int>();
+            values.OnNext(1);
+
+            values.CheckEmittedValue(1);
+            Assert.ThrowsAny<Exception>(() => values.CheckEmittedValue(2));
+        }
+
+        [Fact]
         public void MaybeStreamsDropNothingOrFailOnIt()
         {
             var values = new Subject<int>();

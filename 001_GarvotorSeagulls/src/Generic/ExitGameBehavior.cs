@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace Garvotor.Seagulls.Generic
 {
-    [RequireComponent(typeof(UnityEngine.Experimental.UIElements.Button))]
+    [RequireComponent(typeof(Button))]
     public class ExitGameBehavior : MonoBehaviour
     {
         private Button exitButton;

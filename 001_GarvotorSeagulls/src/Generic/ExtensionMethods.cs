@@ -35,15 +35,14 @@ namespace Garvotor.Seagulls.Generic
         {
             // Every element equal to exclude is removed. If nothing else is left, the random index
             // fails.
-            var enumerableCollection = collection.Where(x => !x.Equals(exclude)).ToArray();
-            // When exclude is null, nothing is excluded. The null check comes before Equals is
-            // needed, since the lambda above would throw on a null element.
+            var enumerableCollection = collection.Where(x => !Equals(x, exclude)).ToArray();
+            // When exclude is null, nothing is excluded.
             return exclude == null ? collection.PickOne() : enumerableCollection[MathHelper.GetRandom(0, enumerableCollection.Length)];
         }
         
         public static T PickOneExcluding<T>(this IEnumerable<T> collection, T exclude, Func<int, int, int> withRandom) 
         {
-            var enumerableCollection = collection.Where(x => !x.Equals(exclude)).ToArray();
+            var enumerableCollection = collection.Where(x => !Equals(x, exclude)).ToArray();
             return exclude == null ? collection.PickOne(withRandom) : enumerableCollection[withRandom(0, enumerableCollection.Length)];
         }
     }

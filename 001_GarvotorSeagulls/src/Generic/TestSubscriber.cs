@@ -56,11 +56,8 @@ namespace Garvotor.Seagulls.Generic
 
         public void CheckEmittedNone() => Check.That(actualValues.Count).IsZero();
 
-        /// <summary>
-        /// Equals here is the object comparison on the check, not an NFluent assertion.
-        /// </summary>
         public void CheckEmittedValue(T expectedValue) => 
-            Check.That(actualValues.Last()).Equals(expectedValue);
+            Check.That(actualValues.Last()).IsEqualTo(expectedValue);
 
         public void CheckEmittedSingle(T expectedValue) => CheckEmittedValues(new[] { expectedValue });
 

@@ -152,7 +152,7 @@ namespace Garvotor.Ads.Framework {
         static AdsServiceConfigurationException MakeInvalidMediatorConfigException(IAdsProvider provider, IEnumerable<string> supported, IEnumerable<Mediator> mediators) {
             return new AdsServiceConfigurationException(string.Format(
                 "no supported mediator was configured for {0}. this provider supports {1}, while only {2} are configured",
-                provider.ID, supported, mediators));
+                provider.ID, string.Join(", ", supported), string.Join(", ", mediators.Select(x => x.Id))));
         }
     }
 }

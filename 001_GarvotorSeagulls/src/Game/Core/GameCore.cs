@@ -426,9 +426,9 @@ namespace Garvotor.Seagulls.Game.Core
         }
 
         /// <summary>
-        /// Static like the cache, so every GameCore uses the same Ids instance.
+        /// Static, so every GameCore uses the same Ids instance.
         /// </summary>
-        private static Ids Ids => Single(CreateIds);
+        private static readonly Ids Ids = CreateIds();
 
         private static Ids CreateIds()
         {
@@ -436,23 +436,22 @@ namespace Garvotor.Seagulls.Game.Core
         }
 
         /// <summary>
-        /// Static, so instances created here persist across runs until the process ends.
+        /// One per GameCore, so the instances created here go with their run.
         /// </summary>
-        private static readonly Dictionary<object, object> Instances = new Dictionary<object, object>();
+        private readonly Dictionary<object, object> instances = new Dictionary<object, object>();
 
         /// <summary>
         /// Memoizes one instance per constructor delegate. The key is the delegate, so a method
-        /// group used for it must keep resolving to an equal delegate. The cache is static, so it
-        /// is shared by every GameCore and outlives any single one. It is not thread-safe, and a
+        /// group used for it must keep resolving to an equal delegate. It is not thread-safe, and a
         /// constructor that re-enters Single for its own key through a dependency cycle would
         /// recurse without end.
         /// </summary>
-        private static T Single<T>(Func<T> constructor) where T : class
+        private T Single<T>(Func<T> constructor) where T : class
         {
-            if (!Instances.ContainsKey(constructor))
-                Instances.Add(constructor, constructor());
+            if (!instances.ContainsKey(constructor))
+                instances.Add(constructor, constructor());
 
-            return (T)Instances[constructor];
+            return (T)instances[constructor];
         }
     }
 }

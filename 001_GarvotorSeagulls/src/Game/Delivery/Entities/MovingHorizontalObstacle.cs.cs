@@ -47,10 +47,11 @@ namespace Garvotor.Seagulls.Game.Delivery.Entities
 
             var sleepTime = CalculateInitialSleepTime(levelSpeed);
             // Sums the frame deltas and starts moving on the first frame after the total exceeds
-            // sleepTime; First then completes the delay stream.
+            // sleepTime; First then completes the delay stream, which a disable also ends.
             timeline
                 .Scan(0f, (acc, dt) => dt + acc)
                 .First(tt => tt > sleepTime)
+                .TakeUntilDisable(this)
 
                 .Subscribe(_ =>
                     timeline

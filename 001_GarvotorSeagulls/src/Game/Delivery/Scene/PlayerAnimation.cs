@@ -180,9 +180,9 @@ namespace Garvotor.Seagulls.Game.Delivery.Scene
 
         public void OnSpeedIncreased(SpeedIncreasedMessage increment)
         {
-            // Adds to the animator's current value rather than a stored base, so increases build
-            // on each other; runSpeed is kept to restore it after a mode switch.
-            runSpeed = WillyAnimator.GetFloat(RunSpeedParameter) + increment.AnimationSpeedIncrease;
+            // Adds to the kept runSpeed, so increases build on each other, also while the Willy
+            // animator is inactive; the animator gets runSpeed back after a mode switch.
+            runSpeed += increment.AnimationSpeedIncrease;
             WillyAnimator.SetFloat(RunSpeedParameter, runSpeed);
         }
         
@@ -287,8 +287,8 @@ namespace Garvotor.Seagulls.Game.Delivery.Scene
                     break;
                 case GameMode.BonzoMode:
                     willyMode = false;
-                    // Resets rotation to an all-zero quaternion.
-                    WillyModel.transform.rotation = new Quaternion();
+                    // Resets rotation to the identity.
+                    WillyModel.transform.rotation = Quaternion.identity;
                     WillyModel.SetActive(false);
                     BonzoModel.SetActive(true);
                     effects.PlayBonzoModeWind();

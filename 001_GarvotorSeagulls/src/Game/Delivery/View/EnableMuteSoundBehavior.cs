@@ -1,3 +1,4 @@
+using Garvotor.Seagulls.Game.Delivery.View.SoundEffects;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
@@ -15,14 +16,14 @@ namespace Garvotor.Seagulls.Game.Delivery.View
     
     
         /// <summary>
-        /// soundEnabled is always true when Start runs, so this always applies the mute snapshot
-        /// and sound-off sprite.
+        /// Applies the current mute state: the mute snapshot and sound-off sprite when muted, the
+        /// active ones otherwise.
         /// </summary>
         void Start()
         {
             buttonImage = GetComponent<Image>();
         
-            if (soundEnabled)
+            if (UnitySoundSystem.Mute)
             {
                 soundEnabled = false;
                 buttonImage.overrideSprite = SoundOff;

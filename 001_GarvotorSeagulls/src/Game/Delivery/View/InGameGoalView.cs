@@ -138,13 +138,12 @@ namespace Garvotor.Seagulls.Game.Delivery.View
             // Hidden means one banner height below the shown position.
             hidePosition = showPosition - rect.sizeDelta.y;
 
-            // Starts off screen at twice the hide offset; x comes from the world position, not the
-            // anchored one.
-            rect.anchoredPosition = new Vector2(rect.transform.position.x, hidePosition * 2f);
+            // Starts off screen at twice the hide offset; x stays at the anchored one.
+            rect.anchoredPosition = new Vector2(rect.anchoredPosition.x, hidePosition * 2f);
             showGoal = new Subject<IObservable<Unit>>();
             // Concat subscribes to each queued step only after the one before it has completed,
-            // which keeps the slides from overlapping.
-            showGoal.Concat().Subscribe();
+            // which keeps the slides from overlapping. A step still running ends with the view.
+            showGoal.Concat().TakeUntilDestroy(this).Subscribe();
         }
 
         private void SetGoal(string goalMessage, Image goalImage, int toAchieve)

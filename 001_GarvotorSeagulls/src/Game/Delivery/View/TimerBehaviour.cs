@@ -18,8 +18,8 @@ namespace Garvotor.Seagulls.Game.Delivery.View
             TimerImage.fillAmount = 1;
             // The fill drains as elapsed time grows, and the object is destroyed once elapsed
             // reaches duration or the stream ends. With duration 8 and 2 seconds elapsed, the fill
-            // is 0.75.
-            time.TakeWhile(elapsed => elapsed < duration).Subscribe(elapsed =>
+            // is 0.75. The countdown also ends with the object.
+            time.TakeWhile(elapsed => elapsed < duration).TakeUntilDestroy(this).Subscribe(elapsed =>
                 {
                     TimerImage.fillAmount = 1 - elapsed / duration;
                 },

@@ -30,6 +30,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
         int lane;
         bool moving;
         float position;
+        IDisposable slide;
 
         public LaneMovement(IObservable<float> timeline, IObserver<MovementState> onMovementChange, Surroundings surroundings, float moveTime, int laneCount, float laneWidth)
         {
@@ -92,6 +93,9 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
 
         public void Reset()
         {
+            // A slide still running is dropped, so its completion cannot move the reset position.
+            slide?.Dispose();
+            moving = false;
             lane = 0;
             position = 0;
             movement.OnNext(position);
@@ -103,7 +107,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
         /// </summary>
         void Move(float direction)
         {
-            timeline.Scan(0f, (dt, t) => dt + t)
+            slide = timeline.Scan(0f, (dt, t) => dt + t)
                 .TakeWhile(t => t < moveTime)
                 .Select(t => position + t * direction * speed)
                 .DoOnCompleted(() => position += direction * laneWidth)

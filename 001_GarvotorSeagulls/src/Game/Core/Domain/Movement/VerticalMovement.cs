@@ -190,9 +190,9 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
             if (currentState == VerticalMovementState.Falling ||
                 currentState == VerticalMovementState.CancelJump)
             {
-                // Keeps the runner from dropping below the detected floor, then reads the floor
-                // again for the next tick.
-                if (pos < previousDetectedfloor)
+                // Keeps the runner from dropping below its resting height on the detected floor,
+                // then reads the floor again for the next tick.
+                if (pos < previousDetectedfloor + initialPosition)
                 {
                     velocity = 0;
                     acceleration = gravity;

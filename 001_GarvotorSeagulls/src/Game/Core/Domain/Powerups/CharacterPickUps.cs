@@ -37,15 +37,17 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Powerups
             this.outOfBoundsDestroyer = outOfBoundsDestroyer;
             this.random = random;
             this.availableCharacters = availableCharacters.ToArray();
-            // Each switch into WillyMode starts a cooldown that ends once the summed timeline
-            // deltas pass bonzoPickUpColdDown; no character pickups spawn while it runs.
+            // Each switch into WillyMode starts a cooldown, in place of any still running, that ends
+            // once the summed timeline deltas pass bonzoPickUpColdDown; no character pickups spawn
+            // while it runs.
             currentMode.Where(x => x == GameMode.WillyMode)
                        .Do(_ => onColdDown = true)
-                       .SelectMany(
+                       .Select(
                             _ => timeLine.Scan(0f, (total, delta) => total + delta)
                                          .TakeWhile(x => x <= bonzoPickUpColdDown)
                                          .LastOrDefault()
                         )
+                       .Switch()
                        .Subscribe(_ => onColdDown = false);
         }
 

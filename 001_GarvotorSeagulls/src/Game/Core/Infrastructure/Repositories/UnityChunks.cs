@@ -85,9 +85,11 @@ namespace Garvotor.Seagulls.Game.Core.Infrastructure.Repositories
             unityIdGameObjectMap.Unmap(id);
             // First throws if the id is not held; the map lookup above has already run by then.
             chunks.Remove(chunks.First(x => x.Id == id));
-            // Only pooled chunks have a pool entry; single instances are unmapped and dropped from
-            // the list but stay in the scene.
+            // Only pooled chunks have a pool entry. Of the single instances, the tutorial chunk is
+            // reused and only hidden, and a tutorial Bonzo chunk, made anew each time, is destroyed.
             if (chunkIdPoolPair.ContainsKey(id)) chunkIdPoolPair[id].Despawn(chunk.gameObject);
+            else if (chunk == tutorialChunk) chunk.gameObject.SetActive(false);
+            else UnityEngine.Object.Destroy(chunk.gameObject);
         }
 
         public void Reset()

@@ -89,8 +89,7 @@ namespace Garvotor.Seagulls.Game.Delivery.View.SoundEffects
         }
 
         /// <summary>
-        /// Unlike the play path, stopping gets no null check, so it throws if the list is not empty
-        /// but lacks the requested type.
+        /// Like the play path, stopping skips a type missing from the list.
         /// </summary>
         public void StopBgm(BgmEvents sound)
         {
@@ -112,7 +111,7 @@ namespace Garvotor.Seagulls.Game.Delivery.View.SoundEffects
 
         public void StopGameplayBgm()
         {
-            GetBgmSource(BgmType.GameplayClip).Stop();
+            GetBgmSource(BgmType.GameplayClip)?.Stop();
         }
 
         /// <summary>
@@ -424,7 +423,7 @@ namespace Garvotor.Seagulls.Game.Delivery.View.SoundEffects
 
         private void StopMain()
         {
-            GetBgmSource(BgmType.MainClip).Stop();
+            GetBgmSource(BgmType.MainClip)?.Stop();
         }
     }
 }
