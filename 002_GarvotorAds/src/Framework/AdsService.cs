@@ -134,7 +134,7 @@ namespace Garvotor.Ads.Framework {
                 return providers;
 
             Debug.Log("Using mock Ads provider!");
-            return providers.Select(provider => new UnityEditorAdsProvider(provider)).Select(provider => (IAdsProvider)provider).ToArray();
+            return providers.Select(provider => new UnityEditorAdsProvider(provider)).ToArray();
         }
 
         static AdsServiceConfigurationException MakeNoPlacementConfiguredException(string placementId) {
