@@ -10,34 +10,34 @@ namespace Garvotor.Seagulls.Game.Core
     /// </summary>
     public class DomainActions
     {
-        public DomainActions(PauseAction createPauseAction, UnpauseAction createUnpauseAction,
-                             JumpAction createJumpAction,
-                             RollAction createRollAction, GroundAction createGroundAction,
-                             UngroundAction createUngroundAction,
-                             MoveSidewaysAction createMoveSidewaysAction,
-                             MoveToLaneAction createMoveToLeftLaneAction,
-                             MoveToLaneAction createMoveToRightLaneAction,
-                             CoinPickUpAction createCoinPickUpAction,
-                             StartGameCoreAction createStartGameAction,
-                             BumpIntoObstacleAction createBumpIntoObstacleAction,
+        public DomainActions(PauseAction pauseAction, UnpauseAction unpauseAction,
+                             JumpAction jumpAction,
+                             RollAction rollAction, GroundAction groundAction,
+                             UngroundAction ungroundAction,
+                             MoveSidewaysAction moveSidewaysAction,
+                             MoveToLaneAction moveToLeftLaneAction,
+                             MoveToLaneAction moveToRightLaneAction,
+                             CoinPickUpAction coinPickUpAction,
+                             StartGameCoreAction startGameAction,
+                             BumpIntoObstacleAction bumpIntoObstacleAction,
                              SwitchToBonzoModeAction switchToBonzoMode,
                              SwitchToWillyModeAction switchToWillyMode, PowerUpAction powerUpAction,
                              CountDownAction countDownAction, AcceptSecondChanceAction acceptSecondChanceAction,
                              RejectSecondChanceAction rejectSecondChanceAction,
                              ReviveAction reviveAction)
         {
-            Pause = createPauseAction;
-            Unpause = createUnpauseAction;
-            Jump = createJumpAction;
-            Roll = createRollAction;
-            Ground = createGroundAction;
-            Unground = createUngroundAction;
-            MoveSideways = createMoveSidewaysAction;
-            MoveToLeftLane = createMoveToLeftLaneAction;
-            MoveToRightLane = createMoveToRightLaneAction;
-            CoinPickUp = createCoinPickUpAction;
-            StartGame = createStartGameAction;
-            BumpIntoObstacle = createBumpIntoObstacleAction;
+            Pause = pauseAction;
+            Unpause = unpauseAction;
+            Jump = jumpAction;
+            Roll = rollAction;
+            Ground = groundAction;
+            Unground = ungroundAction;
+            MoveSideways = moveSidewaysAction;
+            MoveToLeftLane = moveToLeftLaneAction;
+            MoveToRightLane = moveToRightLaneAction;
+            CoinPickUp = coinPickUpAction;
+            StartGame = startGameAction;
+            BumpIntoObstacle = bumpIntoObstacleAction;
             SwitchToBonzoMode = switchToBonzoMode;
             SwitchToWillyMode = switchToWillyMode;
             PowerUpAction = powerUpAction;

@@ -174,7 +174,7 @@ namespace Garvotor.Seagulls.Game.Core
 
         private VerticalMovement VerticalMovement => Single(CreateVerticalMovement);
 
-        private GoalsTracker GoalsTracker => Single(CreateGoalsStateMachine);
+        private GoalsTracker GoalsTracker => Single(CreateGoalsTracker);
 
         private LaneMovement LaneMovement => Single(CreateLaneMovement);
 
@@ -332,7 +332,7 @@ namespace Garvotor.Seagulls.Game.Core
         }
 
 
-        private GoalsTracker CreateGoalsStateMachine()
+        private GoalsTracker CreateGoalsTracker()
         {
             return new GoalsTracker(
                 onCoinsPickedUp,

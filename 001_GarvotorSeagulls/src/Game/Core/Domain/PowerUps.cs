@@ -19,7 +19,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain
         readonly ISubject<PowerUp> resumePowerup;
 
         readonly List<PowerUp> activePowerUps = new List<PowerUp>();
-        readonly List<PowerUp> pausePowerUps = new List<PowerUp>();
+        readonly List<PowerUp> pausedPowerUps = new List<PowerUp>();
 
         readonly IObservable<float> timeline;
 
@@ -30,7 +30,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain
             endPowerup = new Subject<PowerUp>();
             pausePowerup = new Subject<PowerUp>();
             resumePowerup = new Subject<PowerUp>();
-            gameMode.Subscribe(PausePowerups);
+            gameMode.Subscribe(PauseOrResumePowerUps);
         }
 
         public IObservable<PowerUp> BeginPowerup => beginPowerup;
@@ -77,14 +77,14 @@ namespace Garvotor.Seagulls.Game.Core.Domain
             endPowerup.OnNext(powerUp);
         }
 
-        void PausePowerups(GameMode mode)
+        void PauseOrResumePowerUps(GameMode mode)
         {
             if (mode != GameMode.WillyMode)
             {
                 foreach (var powerUp in activePowerUps)
                 {
                     powerUp.Pause();
-                    pausePowerUps.Add(powerUp);
+                    pausedPowerUps.Add(powerUp);
                     pausePowerup.OnNext(powerUp);
                 }
                 // Paused power-ups are taken out of the active list, so IsActive returns false for
@@ -93,13 +93,13 @@ namespace Garvotor.Seagulls.Game.Core.Domain
             }
             else
             {
-                foreach (var powerUp in pausePowerUps)
+                foreach (var powerUp in pausedPowerUps)
                 {
                     powerUp.Unpause();
                     activePowerUps.Add(powerUp);
                     resumePowerup.OnNext(powerUp);
                 }
-                pausePowerUps.Clear();
+                pausedPowerUps.Clear();
             }
         }
     }

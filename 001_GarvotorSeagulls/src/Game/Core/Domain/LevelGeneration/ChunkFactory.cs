@@ -155,7 +155,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain.LevelGeneration
 		{
 			// The Exists check keeps a later signal from removing an already removed chunk.
 			outOfBoundsDestroyer.WhenOutOfBounds()
-				.Where(id => chunks.Exists(chunk.Id))
+				.Where(_ => chunks.Exists(chunk.Id))
 				.Subscribe( _ => chunks.Remove(chunk.Id) );
 		}
 	}

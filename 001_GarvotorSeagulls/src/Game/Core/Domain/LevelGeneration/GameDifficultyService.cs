@@ -90,7 +90,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain.LevelGeneration
         {
             // Fires once, on the first tick where the summed time exceeds tickTime, then the First
             // operator completes the subscription.
-            timeline.Scan(0f, (total, dt) => total + dt).First(dt => dt > tickTime)
+            timeline.Scan(0f, (total, dt) => total + dt).First(total => total > tickTime)
                 .Subscribe(_ => doOnTick(timeline));
         }
     }

@@ -44,7 +44,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
             // currentSpeed at emit time, so Stop and Resume take effect on the next tick.
             var delta = timeline.Select(dt => currentSpeed * dt).Share();
             
-            var bonzoTimeLine = timeline.Select(dt => this.bonzoSpeed * dt).Share();
+            var bonzoDelta = timeline.Select(dt => this.bonzoSpeed * dt).Share();
 
             // CombineLatest emits nothing until gameModes has produced a value, and it also
             // re-emits the last step on every mode change.
@@ -52,7 +52,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
                 .Where(tuple => CheckGameMode(tuple, GameMode.WillyMode)).Select(tuple => tuple.Item1);
             
             
-            bonzoTimeLine = bonzoTimeLine.CombineLatest(gameModes, Tuple.Create)
+            bonzoDelta = bonzoDelta.CombineLatest(gameModes, Tuple.Create)
                 .Where(tuple => CheckGameMode(tuple, GameMode.BonzoMode)).Select(tuple => tuple.Item1);
             
             // The speed-up chain completes once the top speed reaches the cap, so the distance
@@ -64,7 +64,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
                 .Subscribe(_ => IncreaseSpeed());
             // Forward is a running sum of every step from both modes; each subscriber to Forward
             // starts its own sum at zero.
-            DeltaForward = delta.Merge(bonzoTimeLine).Share();
+            DeltaForward = delta.Merge(bonzoDelta).Share();
             Forward = DeltaForward.Scan(0f, (position, step) => position + step);
         }
 

@@ -107,7 +107,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
         /// </summary>
         void Move(float direction)
         {
-            slide = timeline.Scan(0f, (dt, t) => dt + t)
+            slide = timeline.Scan(0f, (elapsed, dt) => elapsed + dt)
                 .TakeWhile(t => t < moveTime)
                 .Select(t => position + t * direction * speed)
                 .DoOnCompleted(() => position += direction * laneWidth)

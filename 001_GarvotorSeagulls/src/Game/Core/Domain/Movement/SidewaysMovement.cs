@@ -52,9 +52,9 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
             .Compose(AccumulateMovement)
             .TakeUntil(reset);
 
-        IObservable<float> AccumulateMovement(IObservable<float> pos)
+        IObservable<float> AccumulateMovement(IObservable<float> deltas)
         {
-            return pos.Scan(0f, Move).StartWith(0f);
+            return deltas.Scan(0f, Move).StartWith(0f);
         }
 
         static IObservable<float> Directions(IObservable<float> time, IObservable<float> onMoveSideways)

@@ -92,7 +92,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
                 velocity = 0;
                 position = previousDetectedfloor + initialPosition;
                 adjustedPositions.OnNext(position);
-                PlayHitFloorVfx();
+                PlayHitFloorSfx();
             }
             else if (currentState == VerticalMovementState.CancelJump)
             {
@@ -100,7 +100,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
                 velocity = 0;
                 position = previousDetectedfloor + initialPosition;
                 adjustedPositions.OnNext(position);
-                PlayHitFloorVfx();
+                PlayHitFloorSfx();
                 // A roll pressed in mid-air turns into a roll as soon as the runner lands.
                 Roll();
             }
@@ -122,7 +122,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
                 acceleration = gravity;
                 velocity = 0;
                 ToFallingState();
-                // Set after ToFallingState and used once by PlayHitFloorVfx, so a fall that starts
+                // Set after ToFallingState and used once by PlayHitFloorSfx, so a fall that starts
                 // from a roll lands without the grounded sound.
                 fromRoll = true;
             }
@@ -213,14 +213,14 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Movement
             position += velocity * dt;
         }
 
-        void UpdateState(float a)
+        void UpdateState(float dt)
         {
             // At the peak, a jump turns into a fall, which enables floor checks and landing.
             if (currentState == VerticalMovementState.Jumping && velocity < 0)
                 ToFallingState();
         }
 
-        void PlayHitFloorVfx()
+        void PlayHitFloorSfx()
         {
             if(!fromRoll)
                 onSfxEvent.OnNext(SfxEvents.Grounded);

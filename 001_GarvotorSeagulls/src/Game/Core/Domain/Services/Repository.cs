@@ -5,7 +5,7 @@ namespace Garvotor.Seagulls.Game.Core.Domain.Services
     /// </summary>
     public interface Repository<T>
     {
-        void Add(int id, T chunk);
+        void Add(int id, T entity);
         void Remove(int id);
         T Get(int id);
     }
