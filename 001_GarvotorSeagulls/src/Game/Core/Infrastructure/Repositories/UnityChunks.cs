@@ -158,8 +158,8 @@ namespace Garvotor.Seagulls.Game.Core.Infrastructure.Repositories
             var tutorialBonzos = tutorialBonzoPrefabs.ToArray();
             // bonzoTutorialOrder only grows, so each call takes the next tutorial prefab; calls
             // beyond the number of prefabs index past the array end.
-            var c = InitializeSinglePrefab(tutorialBonzos[bonzoTutorialOrder]);
-            var bonzoTutorialChunk = c.GetComponent<ChunkBehaviour>();
+            var bonzoTutorialInstance = InitializeSinglePrefab(tutorialBonzos[bonzoTutorialOrder]);
+            var bonzoTutorialChunk = bonzoTutorialInstance.GetComponent<ChunkBehaviour>();
             var chunkPosition = PlaceChunk(bonzoTutorialChunk);
             PlaceCoins(bonzoTutorialChunk, chunk);
             PlaceInScene(bonzoTutorialChunk, chunkPosition);
@@ -283,48 +283,46 @@ namespace Garvotor.Seagulls.Game.Core.Infrastructure.Repositories
             tutorialChunk = InitializeSinglePrefab(tutorialPrefab);
         }
 
-        private static Vector3 PlaceChunkAfter(ChunkBehaviour chunkToAdd, ChunkBehaviour chunkBehaviour)
+        private static Vector3 PlaceChunkAfter(ChunkBehaviour chunkToAdd, ChunkBehaviour lastChunk)
         {
             // Chunks are centred on their own origin, so the new centre sits half of each length
             // ahead along z. Example: last at z=20 with length 30, new length 10 gives z = 20 + 15
             // + 5 = 40.
-            return chunkBehaviour.transform.position + new Vector3(0f, 0f, chunkBehaviour.Length / 2f + chunkToAdd.Length / 2f);
+            return lastChunk.transform.position + new Vector3(0f, 0f, lastChunk.Length / 2f + chunkToAdd.Length / 2f);
         }
         
         private static void PlaceCoins(ChunkBehaviour chunkBehaviour, Chunk chunk)
         {
             var coinPaths = chunkBehaviour.GetComponentsInChildren<CoinPath>();
-            var selectMany = coinPaths.SelectMany(coinPath => coinPath.CoinSpawnPositions());
+            var coinSpawnPositions = coinPaths.SelectMany(coinPath => coinPath.CoinSpawnPositions());
             // Positions are read lazily through LINQ, so they reflect the chunk's transforms when
             // enumerated, not when assigned.
-            chunk.CoinPositions = selectMany.Select(v => new Domain.Coordinate3D(v.x, v.y, v.z));
+            chunk.CoinPositions = coinSpawnPositions.Select(v => new Domain.Coordinate3D(v.x, v.y, v.z));
 
         }
 
         private static void PlaceCharacterPickups(ChunkBehaviour chunkBehaviour, Chunk chunk)
         {
-            var pickups = chunkBehaviour.GetComponentsInChildren<CharacterSpawnPoint>();
-            var select = pickups.Select(characterSpawnPoint => PickupCreated(PickupType.Character, characterSpawnPoint.transform.position, characterSpawnPoint.Chance));
-            chunk.Pickups = select;
+            var spawnPoints = chunkBehaviour.GetComponentsInChildren<CharacterSpawnPoint>();
+            chunk.Pickups = spawnPoints.Select(characterSpawnPoint => PickupCreated(PickupType.Character, characterSpawnPoint.transform.position, characterSpawnPoint.Chance));
         }
         
         private static void PlacePowerUpPickups(ChunkBehaviour chunkBehaviour, Chunk chunk)
         {
-            var pickups = chunkBehaviour.GetComponentsInChildren<PowerUpSpawnPoint>();
-            var select = pickups.Select(powerUpSpawnPoint => PowerUpPickupCreated(
+            var spawnPoints = chunkBehaviour.GetComponentsInChildren<PowerUpSpawnPoint>();
+            chunk.PowerUps = spawnPoints.Select(powerUpSpawnPoint => PowerUpPickupCreated(
                 PickupType.Powerup,
                 powerUpSpawnPoint.PossiblePickups ,
                 powerUpSpawnPoint.transform.position,
                 powerUpSpawnPoint.Chance
             ));
-            chunk.PowerUps = select;
         }
 
         private static ChunkBehaviour InitializeSinglePrefab(GameObject prefab)
         {
-            var tutorialChunk = UnityEngine.Object.Instantiate(prefab.GetComponent<ChunkBehaviour>());
-            tutorialChunk.gameObject.SetActive(false);
-            return tutorialChunk;
+            var chunk = UnityEngine.Object.Instantiate(prefab.GetComponent<ChunkBehaviour>());
+            chunk.gameObject.SetActive(false);
+            return chunk;
         }
 
         private static void InitializePool(Dictionary<ChunkDifficulty, List<UnityPool>> chunkPools, IEnumerable<GameObject> prefabs)

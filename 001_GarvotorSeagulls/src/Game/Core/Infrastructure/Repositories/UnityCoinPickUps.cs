@@ -63,7 +63,7 @@ namespace Garvotor.Seagulls.Game.Core.Infrastructure.Repositories {
         /// <summary>
         /// Intentionally empty; coins enter only through AddInPlace.
         /// </summary>
-        public void Add(int id, CoinPickUp powerUp) { }
+        public void Add(int id, CoinPickUp coin) { }
 
         /// <summary>
         /// The entity id must not already be present, since Dictionary.Add throws on a duplicate
@@ -125,8 +125,8 @@ namespace Garvotor.Seagulls.Game.Core.Infrastructure.Repositories {
         /// Returns null for an unknown id instead of throwing.
         /// </summary>
         public CoinPickUp Get(int id) {
-            coins.TryGetValue(id, out var playerPickUp);
-            return playerPickUp;
+            coins.TryGetValue(id, out var coin);
+            return coin;
         }
 
         void Configure(GameObject pickUp, CoinPickUp entity) {

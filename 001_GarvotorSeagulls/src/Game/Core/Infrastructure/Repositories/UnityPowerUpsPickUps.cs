@@ -111,9 +111,9 @@ namespace Garvotor.Seagulls.Game.Core.Infrastructure.Repositories {
         /// Each object goes back to the pool of its own kind.
         /// </summary>
         public void RemoveAll() {
-            foreach (var pickUp in pickups.Select(x => x.Key).ToList()) {
-                DespawnFromPool(pickUp);
-                unityIdGameObjectMap.Unmap(pickUp);
+            foreach (var pickUpId in pickups.Select(x => x.Key).ToList()) {
+                DespawnFromPool(pickUpId);
+                unityIdGameObjectMap.Unmap(pickUpId);
             }
 
             pickups.Clear();
