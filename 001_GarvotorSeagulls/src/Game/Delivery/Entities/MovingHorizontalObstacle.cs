@@ -25,7 +25,7 @@ namespace Garvotor.Seagulls.Game.Delivery.Entities
         public Transform MovingPart;
         public AutoRotate WheelRotator;
         
-        private bool moveLeft = false;
+        private bool moveRight = false;
         private float sleepForSeconds;
         private float movementSpeed;
         private Vector3 originalPosition;
@@ -83,19 +83,17 @@ namespace Garvotor.Seagulls.Game.Delivery.Entities
             // limit.
             if (MovingPart.position.x >= RightLimit.position.x)
             {
-                moveLeft = false;
+                moveRight = false;
                 InvertWheelRotation();
             }
 
             if (MovingPart.position.x <= LeftLimit.position.x)
             {
-                moveLeft = true;
+                moveRight = true;
                 InvertWheelRotation();
             }
 
-            // The naming is inverted: moveLeft selects Vector3.right, which is what moves the part
-            // back from the left limit.
-            var direction = moveLeft ? Vector3.right : -Vector3.right;
+            var direction = moveRight ? Vector3.right : -Vector3.right;
             MovingPart.Translate(direction * movementSpeed * deltaTime);
         }
 

@@ -31,17 +31,17 @@ namespace Garvotor.Seagulls.Game.Delivery.View
         
             GUIStyle style = new GUIStyle();
             // Line height is 2% of screen height; the two labels sit at 5 and 6 lines down.
-            int rectPadding = (height * 2) / 100;
-            Rect rect = new Rect(0, rectPadding * 5, width, rectPadding);
-            Rect rect2 = new Rect(0, rectPadding * 6, width, rectPadding);
+            int lineHeight = (height * 2) / 100;
+            Rect currentChunkRect = new Rect(0, lineHeight * 5, width, lineHeight);
+            Rect lostCountRect = new Rect(0, lineHeight * 6, width, lineHeight);
 
             style.alignment = TextAnchor.UpperLeft;
             style.fontSize = height * 2 / 100;
             style.normal.textColor = new Color(0.0f, 0.0f, 0.5f, 1.0f);
             var currentChunk = $"Current chunk: {chunks.CurrentChunkInPlay}";
             var lostCount = $"Lost Count: {session.LostCount}";
-            GUI.Label(rect, currentChunk, style);
-            GUI.Label(rect2, lostCount, style);
+            GUI.Label(currentChunkRect, currentChunk, style);
+            GUI.Label(lostCountRect, lostCount, style);
         }
     }
 }

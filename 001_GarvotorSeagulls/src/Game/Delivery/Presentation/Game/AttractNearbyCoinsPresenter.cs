@@ -16,12 +16,12 @@ namespace Garvotor.Seagulls.Game.Delivery.Presentation.Game
         {
             subscriber.Subscribe(
                 _ => coinPickUps.AttractNearbyCoins(),
-                From(time,onPowerUpBegin, onPowerUpEnd)
+                TimeWhileCoinMagnetActive(time,onPowerUpBegin, onPowerUpEnd)
                     .CombineLatest(gameModes, (f, mode) => mode)
                     .Where(mode => mode == GameMode.WillyMode));
         }
 
-        private static IObservable<float> From(IObservable<float> timeline, IObservable<PowerUp> OnPowerUpBegin, IObservable<PowerUp> OnPowerUpEnd)
+        private static IObservable<float> TimeWhileCoinMagnetActive(IObservable<float> timeline, IObservable<PowerUp> OnPowerUpBegin, IObservable<PowerUp> OnPowerUpEnd)
         {
             // Each magnet begin opens a stream of frame ticks that ends at the next magnet end.
             // Overlapping begins open overlapping streams, so coins may be attracted more than
