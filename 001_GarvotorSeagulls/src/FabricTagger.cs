@@ -46,13 +46,12 @@ public class FabricTagger : IAnalyticsTagger, ITagEvent, IUserUpdateEvent, IReve
         }
         if (userInfo.ContainsProperty(userPropertyKeys.USERNAME))
         {
-            // The value is cast to object so ToString works on any stored type. A null value would
-            // throw.
-            Crashlytics.SetUserName(((object)userInfo.Properties[userPropertyKeys.USERNAME]).ToString());
+            // A null value would throw.
+            Crashlytics.SetUserName(userInfo.Properties[userPropertyKeys.USERNAME].ToString());
         }
         if (userInfo.ContainsProperty(userPropertyKeys.EMAIL))
         {
-            Crashlytics.SetUserEmail(((object)userInfo.Properties[userPropertyKeys.EMAIL]).ToString());
+            Crashlytics.SetUserEmail(userInfo.Properties[userPropertyKeys.EMAIL].ToString());
         }
     }
 

@@ -22,9 +22,9 @@ namespace Garvotor.Ads.GoogleMobileAds
 		{
 		}
 
-		public GoogleMobileAdsProvider(IGoogleMobileAdsWrapper googleMobileAdsWrapper, string mediatorID = DEFAULT_ID)
+		public GoogleMobileAdsProvider(IGoogleMobileAdsWrapper googleMobileAdsWrapper, string providerId = DEFAULT_ID)
 		{
-			this.ID = mediatorID;
+			this.ID = providerId;
 			this.googleMobileAdsWrapper = googleMobileAdsWrapper;
 		}
 
@@ -74,8 +74,8 @@ namespace Garvotor.Ads.GoogleMobileAds
 		public IObservable<IInterstitial> RequestInterstitial(Placement placement)
 		{
 			return RequestIfInitialized((IObserver<IInterstitial> emmiter) => {
-				googleMobileAdsWrapper.LoadInterstitial(placement.AdUnitId, rewardedVideo => {
-					EmmitAdAndComplete(emmiter, rewardedVideo);
+				googleMobileAdsWrapper.LoadInterstitial(placement.AdUnitId, interstitial => {
+					EmmitAdAndComplete(emmiter, interstitial);
 				}, error => { EmmitRequestError(emmiter, error); });
 			});
 		}
