@@ -13,10 +13,9 @@ namespace Garvotor.Seagulls.Generic
 
         private void Update()
         {
-            var cachedTargetToView = TargetToFollow;
             // With a LerpFactor of 0.1, the camera covers 10% of the remaining gap per frame. At 1
             // it snaps to the target, and at 0 it never moves.
-            transform.position = Vector3.Lerp(transform.position, cachedTargetToView.position, LerpFactor);
+            transform.position = Vector3.Lerp(transform.position, TargetToFollow.position, LerpFactor);
         }
     }
 }

@@ -26,8 +26,7 @@ namespace Garvotor.Seagulls.Generic
             // The offset is OscillatorFactor times sin(angle), so it stays within plus or minus
             // OscillatorFactor along the axis.
             var amount = OscillatorFactor * Mathf.Sin(angle);
-            var movement = originalPosition + OscillationAxis * amount;
-            transform.localPosition = movement;
+            transform.localPosition = originalPosition + OscillationAxis * amount;
             // The angle grows by OscillatorFrequency radians per frame, so the period depends on
             // the frame rate. For example, 0.1 per frame at 60 fps completes a cycle in about 1
             // second.

@@ -33,18 +33,18 @@ namespace Garvotor.Seagulls.Generic
         
         public static IEnumerable<T> Lottery<T>(this IEnumerable<T> elements, int winners)
         {
-            var weights = elements.Select((e, i) => i).ToArray();
+            var indexes = elements.Select((e, i) => i).ToArray();
             var outputs = elements.ToArray();
-            var maxWeight = weights.Length - 1;
+            var lastIndex = indexes.Length - 1;
             
             var elected = new List<T>();
             
             for (var i = 0; i < winners; i++)
             {                
-                var pickedIndex = Rnd.Next(0, maxWeight + 1);                
-                elected.Add(outputs[weights[pickedIndex]]);
-                outputs[pickedIndex] = outputs[maxWeight];
-                maxWeight--;
+                var pickedIndex = Rnd.Next(0, lastIndex + 1);                
+                elected.Add(outputs[indexes[pickedIndex]]);
+                outputs[pickedIndex] = outputs[lastIndex];
+                lastIndex--;
             }
 
             return elected;

@@ -71,12 +71,12 @@ namespace Garvotor.Seagulls.Generic
 
                 // Restores the previous GUI color so one message's color does not leak into the
                 // next.
-                Color backgroundColor = GUI.color;
+                Color previousColor = GUI.color;
                 GUI.color = color;
 
                 GUILayout.Box(message, style, GUILayout.Width(Screen.width / 2.0f));
 
-                GUI.color = backgroundColor;
+                GUI.color = previousColor;
             }
 
             public bool TTLCompleted(float currentTime) => 

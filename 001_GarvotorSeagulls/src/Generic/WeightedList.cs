@@ -8,7 +8,7 @@ namespace Garvotor.Seagulls.Generic
     [Serializable]
     public class WeightedList<T> : List<WeightedListItem<T>>
     {
-        private static readonly System.Random Seed = new System.Random();
+        private static readonly System.Random Rnd = new System.Random();
 
         /// <summary>
         /// Returns default when the list is empty. Weights must be non-negative integers, and the
@@ -29,7 +29,7 @@ namespace Garvotor.Seagulls.Generic
                     itemWeightIndexes.Add(new WeightedListItem<T>(item.Item, 0));
 
             // The upper bound is exclusive, so the index always falls inside the expanded list.
-            var selectedIndex = Seed.Next(0, totalWeight);
+            var selectedIndex = Rnd.Next(0, totalWeight);
 
             return itemWeightIndexes[selectedIndex].Item;
         }

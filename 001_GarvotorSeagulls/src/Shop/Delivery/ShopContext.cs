@@ -19,7 +19,7 @@ namespace Garvotor.Seagulls.Shop.Delivery
             Subscribe(_ => UnitySoundSystem.Instance.PlaySfx(SfxEvents.UiButtonBack), Delivery.ShopPresenter.OnHome);
         }
 
-        private static void GoHome(Unit a)
+        private static void GoHome(Unit _)
         {
             SceneManager.LoadScene(ScenesConfiguration.Start.SceneName);
         }
